@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class VehicleDetection : MonoBehaviour 
+{
+	public GameObject explosive;
+	public GameObject explosion;
+	private Transform explosivePlacingPos;
+	private GameController player;
+	
+	void Start()
+	{
+		player = GameObject.Find("Main Camera").GetComponent<GameController>();
+	}
+	
+	void OnTriggerEnter(Collider col)
+	{
+		print (col.gameObject.tag);
+
+		// Planting needs a picked-up explosive and a collider tagged "Player".
+		if(GameController.explosivePick)
+		{
+			print (col.gameObject.tag);
+			if(col.gameObject.tag == "Player")
+			{
+				Transform[] t = GetComponentsInChildren<Transform>();
+				
+				foreach(Transform x in t)
+				{
+					if(x.gameObject.name == "ExplosivePosition")
+					{
+						explosivePlacingPos = x.gameObject.transform;
+						player.isExplosivePlace = true;
+						
+						explosive.SetActive(true);
+						// Every child named "ExplosivePosition" schedules an explosion, and the
+						// last one found sets the position.
+						Invoke("HumveeExplode", 5);
+					}
+				}				
+				
+				// The trigger is disabled so each vehicle is planted only once.
+				gameObject.GetComponent<BoxCollider>().enabled = false;
+			}
+		}
+	}
+	
+	void HumveeExplode()
+	{
+		gameObject.GetComponent<Renderer>().material.color = Color.black;
+		
+		GameObject temp = (GameObject)Instantiate(explosion, explosivePlacingPos.position, Quaternion.identity);
+		
+		Destroy(temp, 6);
+		
+		explosive.SetActive(false);
+	}
+}
