@@ -6,10 +6,9 @@ using Xunit;
 
 static class Scenes
 {
-	/// <summary>A fresh start of the game, then the named scene loaded empty; the test builds its objects.</summary>
+	/// <summary>Loads the named scene empty; the test builds its objects.</summary>
 	public static void Load(string name)
 	{
-		Host.Reset();
 		Application.LoadLevel(name);
 		Host.Frame();
 	}
