@@ -248,6 +248,10 @@ public class StaticAI : MonoBehaviour
 	
 	void Fire() 
 	{
+		// Fire is also invoked every 4 s, outside Update's check, so it holds fire itself.
+		if(GameController.playerHealth < 1 || GameController.gamePaused)
+			return;
+
 		objectWithAnims.GetComponent<Animation>().CrossFade("shoot");
 
 		if(bulletsLeft == 0) 
