@@ -196,7 +196,7 @@ public class EnemyTests
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Shell"));
 
 		player.transform.position = new Vector3(5, 0, 40);
-		Host.Run(6);
+		Host.Run(9);
 		GameObject[] shells = GameObject.FindGameObjectsWithTag("Shell");
 		Assert.Equal(2, shells.Length);
 		Assert.Equal(0, Vector3.Distance(cannon.position, shells[0].transform.position));

@@ -73,11 +73,7 @@ public class MenuTests
 		selection.LoadLevels("UCP Level2");
 		Host.Frame();
 		Assert.Equal("UCP Level2", Application.loadedLevelName);
-	}
 
-	[Fact]
-	public void NextLevelFromLevelTwoLoadsLevelThree()
-	{
 		Menu("UCP Level2").NextLevel();
 		Host.Frame();
 		Assert.Equal("UCP Level3", Application.loadedLevelName);

@@ -70,13 +70,10 @@ class Mission
 
 	public bool Shown(string objective) => game.objectiveList.Single(o => o.name == objective).activeSelf;
 
-	public bool PlayingScreenShown => gun.activeSelf && healthBar.activeSelf && control.activeSelf && missionUI.activeSelf
-		&& player.GetComponent<InputControl>().enabled && fps.enabled && camera.GetComponent<SmoothMouseLook>().enabled
-		&& ammoText.enabled && ammoText2.enabled;
-
-	public bool PlayingScreenHidden => !gun.activeSelf && !healthBar.activeSelf && !control.activeSelf && !missionUI.activeSelf
-		&& !player.GetComponent<InputControl>().enabled && !fps.enabled && !camera.GetComponent<SmoothMouseLook>().enabled
-		&& !ammoText.enabled && !ammoText2.enabled;
+	/// <summary>Whether every part of the playing screen is shown (true) or every part hidden (false).</summary>
+	public bool PlayingScreen(bool shown) => new[] { gun.activeSelf, healthBar.activeSelf, control.activeSelf, missionUI.activeSelf,
+		player.GetComponent<InputControl>().enabled, fps.enabled, camera.GetComponent<SmoothMouseLook>().enabled,
+		ammoText.enabled, ammoText2.enabled }.All(part => part == shown);
 
 	/// <summary>A soldier as the scene holds one: tagged Flesh, with its AI, attack and agent.</summary>
 	public static GameObject Soldier()

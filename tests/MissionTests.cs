@@ -14,7 +14,7 @@ public class MissionTests
 		Assert.Equal(0.5f, AudioListener.volume);
 		Assert.Equal(0.3f, mission.touch.touchZones[6].axisValScale);
 		Assert.Equal("2/4", mission.rocketsText.text);
-		Assert.True(mission.PlayingScreenShown);
+		Assert.True(mission.PlayingScreen(true));
 		mission.fps.hitPoints = 60;
 		Host.Frame();
 		Assert.Equal(60, mission.healthBar.GetComponent<EnergyBar>().valueCurrent);
@@ -135,7 +135,7 @@ public class MissionTests
 		Host.Run(0.3f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(mission.levelClearUI.activeSelf);
-		Assert.True(mission.PlayingScreenHidden);
+		Assert.True(mission.PlayingScreen(false));
 		Host.Run(2);
 		Assert.Equal(asked + 1, Scenes.Ads.interstitialsAsked);
 	}
@@ -166,7 +166,7 @@ public class MissionTests
 		Assert.True(mission.gameOverUI.activeSelf);
 		Assert.False(mission.player.activeSelf);
 		Assert.False(mission.ammoText.gameObject.activeSelf);
-		Assert.True(mission.PlayingScreenHidden);
+		Assert.True(mission.PlayingScreen(false));
 		Assert.Equal(0, GameController.playerHealth);
 		Object.Destroy(soldier);
 		Host.Run(7);
@@ -194,7 +194,7 @@ public class MissionTests
 		Assert.True(GameController.gamePaused);
 		Assert.Equal(0, AudioListener.volume);
 		Assert.True(mission.resumeUI.activeSelf);
-		Assert.True(mission.PlayingScreenHidden);
+		Assert.True(mission.PlayingScreen(false));
 		Assert.False(soldier.GetComponent<AdvanceAI>().enabled || soldier.GetComponent<NPCAttack>().enabled
 			|| soldier.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
 		Assert.Equal(asked + 1, Scenes.Ads.interstitialsAsked);
@@ -204,7 +204,7 @@ public class MissionTests
 		Assert.False(GameController.gamePaused);
 		Assert.Equal(0.7f, AudioListener.volume);
 		Assert.False(mission.resumeUI.activeSelf);
-		Assert.True(mission.PlayingScreenShown);
+		Assert.True(mission.PlayingScreen(true));
 		Assert.True(soldier.GetComponent<AdvanceAI>().enabled);
 	}
 
