@@ -12,20 +12,20 @@ namespace UnityEngine
 
 		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
+		static GameObject Holder(Object o) => o as GameObject ?? ((Component)o).gameObject;
+
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+			GameObject source = Holder(original);
 			GameObject clone = source.Clone(null);
-			if (original is GameObject) return (T)(Object)clone;
-			return (T)(Object)clone.components[source.components.IndexOf((Component)(Object)original)];
+			return (T)(original is Component c ? clone.components[source.components.IndexOf(c)] : (Object)clone);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			T clone = Instantiate(original);
-			Transform t = (clone as GameObject ?? ((Component)(Object)clone).gameObject).transform;
-			t.position = position;
-			t.rotation = rotation;
+			Holder(clone).transform.position = position;
+			Holder(clone).transform.rotation = rotation;
 			return clone;
 		}
 
