@@ -39,10 +39,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			objects.Clear();
-			invokes.Clear();
-			coroutines.Clear();
-			destroys.Clear();
+			ClearScene();
 			prefs.Clear();
 			frameCount = 0;
 			sceneToLoad = null;
@@ -111,10 +108,7 @@ namespace UnityEngine
 					Console.Error.WriteLine($"Scene '{sceneToLoad}' couldn't be loaded because it has not been added to the build settings.");
 				else
 				{
-					foreach (GameObject g in objects.ToList()) g.DestroyNow();
-					invokes.Clear();
-					coroutines.Clear();
-					destroys.Clear();
+					ClearScene();
 					Application.loadedLevel = index;
 					Application.loadedLevelName = sceneToLoad;
 				}
@@ -123,6 +117,15 @@ namespace UnityEngine
 			key = null;
 			button = null;
 			click = null;
+		}
+
+		/// <summary>Destroys every object of the scene, with its pending invokes, coroutines and delayed destroys.</summary>
+		static void ClearScene()
+		{
+			foreach (GameObject g in objects.ToList()) g.DestroyNow();
+			invokes.Clear();
+			coroutines.Clear();
+			destroys.Clear();
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours(bool started) => objects.Where(g => g.activeInHierarchy)
