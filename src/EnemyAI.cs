@@ -136,6 +136,7 @@ public class EnemyAI : MonoBehaviour
 	
 	void EnemyFollow()
 	{
+		enemyAIAgent.isStopped = false;
 		// Beyond 130 units the chase is slower (speed 3, acceleration 6) than close in (4, 8).
 		if (distance > 130) {
 						enemyAIAgent.destination = player.position;
@@ -163,6 +164,7 @@ public class EnemyAI : MonoBehaviour
 	void EnemyReturn()
 	{
 		enemyAIAgent.destination = initialPosition;
+		enemyAIAgent.isStopped = false;
 		// Backing away keeps the flag set, so the turret keeps aiming and the cannon keeps firing
 		// during the retreat.
 		enemyAttacking = true;

@@ -25,7 +25,7 @@ public class EnemyTankTurret : MonoBehaviour
 			transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (target.position - transform.position), Time.deltaTime * 2);
 				
 		} else {
-			transform.rotation = new Quaternion (0, 0, 0, 0);
+			transform.localRotation = initionRotation;
 		}
 
 	}

@@ -73,7 +73,7 @@ public class GameController : MonoBehaviour {
 			PlayerPrefs.SetString("SliderSensitivity", "0.1");
 		}
 		else
-			touchController.touchZones[6].axisValScale = float.Parse(PlayerPrefs.GetString("SliderSensitivity"));
+			touchController.touchZones[6].axisValScale = float.Parse(PlayerPrefs.GetString("SliderSensitivity"), System.Globalization.CultureInfo.InvariantCulture);
 
 		//for Enemy Objective List
 		if (GameObject.FindGameObjectWithTag("MachineGun") != null)

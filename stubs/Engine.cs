@@ -215,7 +215,12 @@ namespace UnityEngine
 			}
 		}
 
-		public Quaternion localRotation => parent == null ? rotation : Quaternion.Inverse(parent.rotation) * rotation;
+		public Quaternion localRotation
+		{
+			get => parent == null ? rotation : Quaternion.Inverse(parent.rotation) * rotation;
+			set => rotation = parent == null ? value : parent.rotation * value;
+		}
+
 		public Vector3 forward => rotation * Vector3.forward;
 		public int childCount => children.Count;
 

@@ -145,13 +145,18 @@ public class EnemyTests
 		Assert.True(agent.GetComponent<EnemyAI>().enemyAttacking);
 		Assert.True(agent.isStopped);
 
+		player.transform.position = new Vector3(5, 0, 100);
+		Host.Run(0.1f);
+		Assert.Equal((100, false), (agent.destination.z, agent.isStopped));
+
 		player.transform.position = new Vector3(5, 0, 10);
 		Host.Run(0.1f);
 		Assert.Equal(0, Vector3.Distance(new Vector3(5, 0, 0), agent.destination));
+		Assert.False(agent.isStopped);
 	}
 
 	[Fact]
-	public void TheTankStopsWhilePausedOrAfterThePlayersDeath()
+	public void TheTankStopsWhilePausedChasesAgainOnResumeAndStopsAfterThePlayersDeath()
 	{
 		Player(new Vector3(5, 0, 150));
 		NavMeshAgent agent = Tank().enemyAIAgent;
@@ -160,12 +165,15 @@ public class EnemyTests
 		Assert.True(agent.isStopped);
 		Assert.Equal(0, agent.destination.z);
 
-		agent.isStopped = false;
 		GameController.gamePaused = false;
+		Host.Run(0.1f);
+		Assert.Equal((150, false), (agent.destination.z, agent.isStopped));
+
 		GameController.playerHealth = 0;
+		player.transform.position = new Vector3(5, 0, 160);
 		Host.Run(0.1f);
 		Assert.True(agent.isStopped);
-		Assert.Equal(0, agent.destination.z);
+		Assert.Equal(150, agent.destination.z);
 	}
 
 	[Fact]
@@ -173,8 +181,12 @@ public class EnemyTests
 	{
 		Player(new Vector3(5, 0, 300));
 		Transform turret = Tank().GetComponentInChildren<EnemyTankTurret>().transform;
+		Quaternion initial = Quaternion.LookRotation(new Vector3(1, 0, 0));
+		turret.rotation = initial;
 		Host.Frame();
-		Assert.Equal(new Quaternion(0, 0, 0, 0), turret.rotation);
+		turret.rotation = Quaternion.identity;
+		Host.Frame();
+		Assert.Equal(initial, turret.rotation);
 
 		player.transform.position = new Vector3(45, 0, 0);
 		Host.Run(0.1f);

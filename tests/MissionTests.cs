@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,21 @@ public class MissionTests
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal(0.1f, mission.touch.touchZones[6].axisValScale);
 		Assert.Equal("0.1", PlayerPrefs.GetString("SliderSensitivity"));
+
+		// The saved default reads back the same on a device whose culture writes decimals with a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			mission = Mission.Build("UCP Level1", "Enemy");
+			PlayerPrefs.SetString("SliderSensitivity", "0.1");
+			Host.Frame();
+			Assert.Equal(0.1f, mission.touch.touchZones[6].axisValScale);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
