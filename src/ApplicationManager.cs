@@ -14,7 +14,7 @@ public class ApplicationManager : MonoBehaviour
 
 	void Start()
 	{
-		this.sceneManager = GameEnvironment.Instance.SceneManger;
+		this.sceneManager = GameEnvironment.Instance.SceneManager;
 
 		for (int levelCounter = 0; levelCounter < 12; levelCounter++)
 		{

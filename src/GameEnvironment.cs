@@ -3,14 +3,14 @@ using Mad2D;
 public class GameEnvironment
 {
 	private static GameEnvironment instance;
-	private SMSceneManager sceneManger;
+	private SMSceneManager sceneManager;
 	/// <summary>
 	/// Loads the "DemoConfig" scene configuration; level progress is keyed by that configuration's
 	/// name.
 	/// </summary>
 	private GameEnvironment() {
-		this.sceneManger = new SMSceneManager(SMSceneConfigurationLoader.LoadActiveConfiguration("DemoConfig"));
-		sceneManger.LevelProgress = new SMLevelProgress (sceneManger.ConfigurationName);
+		this.sceneManager = new SMSceneManager(SMSceneConfigurationLoader.LoadActiveConfiguration("DemoConfig"));
+		sceneManager.LevelProgress = new SMLevelProgress (sceneManager.ConfigurationName);
 	}
 		
 	public static GameEnvironment Instance
@@ -26,11 +26,11 @@ public class GameEnvironment
 		}
 	}
 	
-	public SMSceneManager SceneManger
+	public SMSceneManager SceneManager
 	{
 		get
 		{
-			return this.sceneManger;
+			return this.sceneManager;
 		}
 	}
 }

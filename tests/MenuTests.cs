@@ -19,7 +19,7 @@ public class MenuTests
 		return manager;
 	}
 
-	static SMLevelStatus Status(string level) => GameEnvironment.Instance.SceneManger.LevelProgress.GetLevelStatus(level);
+	static SMLevelStatus Status(string level) => GameEnvironment.Instance.SceneManager.LevelProgress.GetLevelStatus(level);
 
 	[Fact]
 	public void GameStartShowsAnAdAndLoadsTheLoadingObjectsScene()
@@ -36,8 +36,8 @@ public class MenuTests
 	[Fact]
 	public void LevelSelectionHidesTheLocksOfVisitedAndDoneLevelsOnly()
 	{
-		GameEnvironment.Instance.SceneManger.LevelProgress.SetLevelStatus("UCP Level3", SMLevelStatus.Done);
-		GameEnvironment.Instance.SceneManger.LevelProgress.SetLevelStatus("UCP Level5", SMLevelStatus.Visited);
+		GameEnvironment.Instance.SceneManager.LevelProgress.SetLevelStatus("UCP Level3", SMLevelStatus.Done);
+		GameEnvironment.Instance.SceneManager.LevelProgress.SetLevelStatus("UCP Level5", SMLevelStatus.Visited);
 		ApplicationManager manager = Menu("Level Selection");
 		bool[] locked = manager.levelLock.Select(l => l.activeSelf).ToArray();
 		Assert.Equal(new[] { true, false, true, false, true, true, true, true, true }, locked);
