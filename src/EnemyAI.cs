@@ -27,7 +27,7 @@ public class EnemyAI : MonoBehaviour
 	public float minAttackDistance;
 	public float maxAttackDistance;
 	public float followDistance;
-	int initialPatrolIndex;
+	int patrolIndex;
 	
 	public bool enemyAttacking;
 	
@@ -111,19 +111,19 @@ public class EnemyAI : MonoBehaviour
 	
 	void EnemyPatrolling()
 	{
-		float patrolingDistance = Vector3.Distance(transform.position, patrollingPoints[initialPatrolIndex].position);
+		float patrolingDistance = Vector3.Distance(transform.position, patrollingPoints[patrolIndex].position);
 
-		RotateTowards(patrollingPoints[initialPatrolIndex]);
+		RotateTowards(patrollingPoints[patrolIndex]);
 		
 		// A point within 3 units counts as reached, and the index wraps to 0 after the last point.
 		if(patrolingDistance > 3.0f)
-			enemyAIAgent.destination = patrollingPoints[initialPatrolIndex].position;
+			enemyAIAgent.destination = patrollingPoints[patrolIndex].position;
 		else
 		{
-			if(initialPatrolIndex < patrollingPoints.GetLength(0) - 1)
-				initialPatrolIndex++;
+			if(patrolIndex < patrollingPoints.GetLength(0) - 1)
+				patrolIndex++;
 			else
-				initialPatrolIndex = 0;
+				patrolIndex = 0;
 		}
 	}
 	

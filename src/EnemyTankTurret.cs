@@ -6,7 +6,7 @@ public class EnemyTankTurret : MonoBehaviour
 	
 	Transform target;
 	public float rotationVel = 20f;
-	Quaternion initionRotation;
+	Quaternion initialRotation;
 	
 	void Start ()
 	{
@@ -14,7 +14,7 @@ public class EnemyTankTurret : MonoBehaviour
 		
 		target = GameObject.FindGameObjectWithTag ("Player").transform;
 		
-		initionRotation = transform.localRotation;
+		initialRotation = transform.localRotation;
 	}
 
 	void Update ()
@@ -25,7 +25,7 @@ public class EnemyTankTurret : MonoBehaviour
 			transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (target.position - transform.position), Time.deltaTime * 2);
 				
 		} else {
-			transform.localRotation = initionRotation;
+			transform.localRotation = initialRotation;
 		}
 
 	}

@@ -31,7 +31,7 @@ public class GameController : MonoBehaviour {
 
 	private FPSPlayer fpsPlayer;
 	private bool deathAds;
-	private bool isEnemyMachingun;
+	private bool isEnemyMachineGun;
    	private bool isEnemy;
 	private bool isSniper;
 	private bool isWeapon;
@@ -77,7 +77,7 @@ public class GameController : MonoBehaviour {
 
 		//for Enemy Objective List
 		if (GameObject.FindGameObjectWithTag("MachineGun") != null)
-			isEnemyMachingun = true;
+			isEnemyMachineGun = true;
 		// An objective is tracked only if its object exists when the scene starts; one absent at
 		// start is never counted.
 		if (GameObject.FindGameObjectWithTag ("Flesh") != null)
@@ -170,12 +170,12 @@ public class GameController : MonoBehaviour {
 				isWeapon = false;
 			}
 		}
-		if (isEnemyMachingun) {
+		if (isEnemyMachineGun) {
 			if (GameObject.FindGameObjectWithTag ("MachineGun") == null) {
 				int index = objectiveList.FindIndex (item => item.name == "MachineGun");
 				objectiveList [index].SetActive (true);
 				clearObjective++;
-				isEnemyMachingun = false;
+				isEnemyMachineGun = false;
 			}
 		}
 		if (isFindBomb) {

@@ -5,11 +5,11 @@ public class VehicleDetection : MonoBehaviour
 	public GameObject explosive;
 	public GameObject explosion;
 	private Transform explosivePlacingPos;
-	private GameController player;
+	private GameController gameController;
 	
 	void Start()
 	{
-		player = GameObject.Find("Main Camera").GetComponent<GameController>();
+		gameController = GameObject.Find("Main Camera").GetComponent<GameController>();
 	}
 	
 	void OnTriggerEnter(Collider col)
@@ -29,7 +29,7 @@ public class VehicleDetection : MonoBehaviour
 					if(x.gameObject.name == "ExplosivePosition")
 					{
 						explosivePlacingPos = x.gameObject.transform;
-						player.isExplosivePlace = true;
+						gameController.isExplosivePlace = true;
 						
 						explosive.SetActive(true);
 						// Every child named "ExplosivePosition" schedules an explosion, and the
