@@ -34,7 +34,7 @@ public class ApplicationManager : MonoBehaviour
 				if(string.Equals(levelNames[x], sceneManager.Levels[x]))
 				{
 					// if level was never played, do nothing
-					if((int)this.sceneManager.LevelProgress.GetLevelStatus(sceneManager.Levels[x]) == 0)
+					if(this.sceneManager.LevelProgress.GetLevelStatus(sceneManager.Levels[x]) == 0)
 					{
 						continue;
 					}
@@ -133,7 +133,7 @@ public class ApplicationManager : MonoBehaviour
 			{
 				// Only levels with a nonzero status, meaning played or visited, are loaded. Other
 				// levels do nothing.
-				if((int)this.sceneManager.LevelProgress.GetLevelStatus(item) != 0)
+				if(this.sceneManager.LevelProgress.GetLevelStatus(item) != 0)
 				{
 					GameObject.Find("LoadingObject").GetComponent<LoadingComponent>().levelName = item;
 

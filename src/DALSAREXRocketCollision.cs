@@ -11,7 +11,7 @@ public class DALSAREXRocketCollision : MonoBehaviour
 	{
 		// An explosion is spawned on every hit and removed after 3 s. The shell itself is
 		// destroyed only when it hits the Player while a MainCamera exists.
-		GameObject explosion = Instantiate(createThis, transform.position, transform.rotation) as GameObject;
+		GameObject explosion = Instantiate(createThis, transform.position, transform.rotation);
 		explosion.transform.parent = null;
 		// Removing the Rigidbody stops the shell moving after impact.
 		Destroy(gameObject.GetComponent<Rigidbody>());

@@ -46,7 +46,7 @@ public class DamageManager : MonoBehaviour
 		{
 			// Reading .material gives each renderer its own material copy, so only this tank turns
 			// black.
-			renderer.GetComponent<Renderer>().material.color = Color.black;
+			renderer.material.color = Color.black;
 		} 
 
 		foreach(ParticleEmitter em in transform.parent.GetComponentsInChildren<ParticleEmitter>()) 

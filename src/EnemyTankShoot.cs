@@ -30,7 +30,7 @@ public class EnemyTankShoot : MonoBehaviour
 		{
 			lastShootTime = Time.time + shootDelay;
 			GetComponent<AudioSource> ().Play ();
-			var projectile = Instantiate (projectilPrefab, transform.position, transform.rotation) as Transform;
+			var projectile = Instantiate (projectilPrefab, transform.position, transform.rotation);
 			projectile.GetComponent<Rigidbody> ().AddForce (transform.forward * powerOfShoot);
 		} 
 	}

@@ -34,7 +34,7 @@ public class LauncherFire : MonoBehaviour
 				// The rocket model on the launcher is hidden on firing and shown again 2 s later
 				// by ActiveRocket, matching rocketFireTime.
 				rocketObject.SetActive(false);
-				Rigidbody rocketIns = Instantiate(rocket,rocketPosition.position,rocketPosition.rotation) as Rigidbody;
+				Rigidbody rocketIns = Instantiate(rocket,rocketPosition.position,rocketPosition.rotation);
 				// Collisions with the launcher's collider are ignored, so the rocket does not hit
 				// its own launcher when it spawns.
 				Physics.IgnoreCollision(rocketIns.transform.GetComponent<Collider>(),launcherCollider.GetComponent<Collider>());

@@ -48,7 +48,7 @@ public class VehicleDetection : MonoBehaviour
 	{
 		gameObject.GetComponent<Renderer>().material.color = Color.black;
 		
-		GameObject temp = (GameObject)Instantiate(explosion, explosivePlacingPos.position, Quaternion.identity);
+		GameObject temp = Instantiate(explosion, explosivePlacingPos.position, Quaternion.identity);
 		
 		Destroy(temp, 6);
 		
