@@ -16,7 +16,7 @@ public class ApplicationManager : MonoBehaviour
 	{
 		this.sceneManager = GameEnvironment.Instance.SceneManager;
 
-		for (int levelCounter = 0; levelCounter < 12; levelCounter++)
+		for (int levelCounter = 0; levelCounter < levelNames.Length; levelCounter++)
 		{
 			levelNames[levelCounter] = "UCP Level" + (levelCounter + 1);
 		}

@@ -66,7 +66,7 @@ public class LauncherFire : MonoBehaviour
 	
 	IEnumerator ActiveRocket()
 	{
-		yield return new WaitForSeconds(2);
+		yield return new WaitForSeconds(rocketFireTime);
 		rocketObject.SetActive(true);
 		yield return 0;
 	}

@@ -22,13 +22,11 @@ public class VehicleDetection : MonoBehaviour
 			print (col.gameObject.tag);
 			if(col.gameObject.tag == "Player")
 			{
-				Transform[] t = GetComponentsInChildren<Transform>();
-				
-				foreach(Transform x in t)
+				foreach(Transform x in GetComponentsInChildren<Transform>())
 				{
 					if(x.gameObject.name == "ExplosivePosition")
 					{
-						explosivePlacingPos = x.gameObject.transform;
+						explosivePlacingPos = x;
 						gameController.isExplosivePlace = true;
 						
 						explosive.SetActive(true);
