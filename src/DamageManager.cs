@@ -39,8 +39,6 @@ public class DamageManager : MonoBehaviour
 		transform.parent.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
 		transform.parent.GetComponent<EnemyAI>().enabled = false;
 		transform.parent.GetComponentInChildren<EnemyTankShoot>().enabled = false;
-		transform.parent.GetComponent<EnemyAI>().enabled = false;
-		transform.parent.GetComponentInChildren<EnemyTankShoot>().enabled = false;
 		
 		foreach(MeshRenderer renderer in transform.parent.GetComponentsInChildren<MeshRenderer>()) 
 		{
